@@ -44,6 +44,7 @@ public class GetQuestiosApi : MonoBehaviour
                 
                 // respuesta is 1-based, so 1 marks options[0].
                 obj.GetComponent<Question>().options[jsonString[i]["respuesta"]-1].Correct=true;
+                ListPregntas.Add(obj);
             }
         }
     }
