@@ -301,12 +301,6 @@ namespace UnityEngine
                 foreach (var item in list) copy.Add(Copy(item));
                 return copy;
             }
-            if (value is Array array)
-            {
-                var copy = (Array)array.Clone();
-                for (int i = 0; i < copy.Length; i++) copy.SetValue(Copy(array.GetValue(i)), i);
-                return copy;
-            }
             if (value == null || value is Object || value is string || value.GetType().IsValueType || !value.GetType().IsDefined(typeof(SerializableAttribute), false))
                 return value;
             var plain = RuntimeHelpers.GetUninitializedObject(value.GetType());
