@@ -108,7 +108,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public IEnumerator GetVideos(){
         canvas.GetComponent<Canvas>().enabled=false;
-        UnityWebRequest api = UnityWebRequest.Get("https://quiz-api.example/api/videos/list");
+        using UnityWebRequest api = UnityWebRequest.Get("https://quiz-api.example/api/videos/list");
         yield return api.SendWebRequest();
 
         if (api.result != UnityWebRequest.Result.Success)
@@ -170,7 +170,7 @@ public class GameManager : MonoBehaviour
         NextQuestion();
         // The next question is built before the loss check, so the lose scene loads after the quiz
         // screen has already changed.
-        if(numVidas==0){
+        if(numVidas<=0){
             SceneManager.LoadScene("LoseGame");
         }
     }

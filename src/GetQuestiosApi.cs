@@ -19,7 +19,7 @@ public class GetQuestiosApi : MonoBehaviour
     /// at least four options.
     /// </summary>
     public IEnumerator GetVideos(){
-        UnityWebRequest api = UnityWebRequest.Get("http://localhost:3000/api/videos/list");
+        using UnityWebRequest api = UnityWebRequest.Get("http://localhost:3000/api/videos/list");
         yield return api.SendWebRequest();
         // Only network failures are caught here, so an HTTP error response is still parsed as
         // JSON.

@@ -48,7 +48,7 @@ public class Login : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("email",email.text);
         form.AddField("password",pass.text);
-        UnityWebRequest api = UnityWebRequest.Post("https://quiz-api.example/api/usuario/login",form);
+        using UnityWebRequest api = UnityWebRequest.Post("https://quiz-api.example/api/usuario/login",form);
         yield return api.SendWebRequest();
         if (api.result != UnityWebRequest.Result.Success)
         {

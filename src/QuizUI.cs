@@ -36,8 +36,7 @@ public class QuizUI : MonoBehaviour
             vp = GameObject.Find("Video").GetComponent<VideoPlayer>();
             vp.url = q.urlVideo;
             vp.Prepare();
-            // The handler is added on every call, so each new question adds another subscription
-            // to the same player.
+            vp.prepareCompleted -= Preparado;
             vp.prepareCompleted += Preparado;
             Debug.Log(vp.isPrepared);
             question.text=q.text;

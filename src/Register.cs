@@ -73,7 +73,7 @@ public class Register : MonoBehaviour
         form.AddField("password",pass1.text);
         form.AddField("nivelIngles",1);
 
-        UnityWebRequest api = UnityWebRequest.Post("https://quiz-api.example/api/usuario/register",form);
+        using UnityWebRequest api = UnityWebRequest.Post("https://quiz-api.example/api/usuario/register",form);
         yield return api.SendWebRequest();
         if (api.result != UnityWebRequest.Result.Success)
         {

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -111,6 +113,11 @@ public class MainSceneTests : GameTest
         Find<GameManager>().numVidas = 1;
         Run("hit", Click(Option(false)), "frames 70");
         Assert.Equal("LoseGame", Scene);
+        Play();
+        Find<GameManager>().numVidas = 1;
+        var wrong = Object.FindObjectsOfType<OptionButton>().Where(b => !b.option.Correct).ToArray();
+        Run("hit", Click(wrong[0]), Click(wrong[1]), "frames 70");
+        Assert.Equal("LoseGame", Scene);
     }
 
     [Fact]
@@ -139,6 +146,12 @@ public class MainSceneTests : GameTest
         Run("click playPause", "type ProgressBar 3", "click seek");
         Assert.Equal(3, video.frame);
         Assert.True(video.isPlaying);
+        var stdout = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        Run("hit", Click(Option(true)), "frames 70");
+        Console.SetOut(stdout);
+        Assert.Equal(2, log.ToString().Split("buenas noches").Length);
     }
 
     [Fact]
