@@ -15,7 +15,7 @@ public class LoadCharacter : MonoBehaviour
         // Defaults to 0 when no character was chosen, which picks the first prefab.
         int selectedCharacter = PlayerPrefs.GetInt("selectedCharacter");
         GameObject prefab = characterPrefabs[selectedCharacter];
-        GameObject clone  = (GameObject)Instantiate(prefab, spawnPoint.position, Quaternion.identity);
+        GameObject clone  = Instantiate(prefab, spawnPoint.position, Quaternion.identity);
         GameManagerr.GetComponent<GameManager>().player = clone;
     }
 }
